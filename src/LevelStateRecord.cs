@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+/// <summary>
+/// Base for level records. Subclasses must override StateName and CreateState, because the base
+/// versions throw.
+/// </summary>
+public class LevelStateRecord : ScriptableObject
+{
+    [SerializeField] protected List<ItemEntry<int>> _intDictionary;
+
+    [SerializeField] protected List<ItemEntry<float>> _floatDictionary;
+
+    [SerializeField] protected List<ItemEntry<double>> _doubleDictionary;
+
+    [SerializeField] protected List<ItemEntry<bool>> _boolDictionary;
+
+    [SerializeField] protected List<ItemEntry<string>> _stringDictionary;
+
+    public string LevelName = "base";
+    [Serializable]
+    public class ItemEntry<T>
+    {
+        public string key;
+        public T value;
+    }
+
+    /// <summary>
+    /// Dictionary.Add throws on a duplicate key, so keys in each list must be unique. An empty list
+    /// gives an empty dictionary, and a null list throws.
+    /// </summary>
+    protected Dictionary<string,T> GenerateIntDictionary<T>(List<ItemEntry<T>> list)
+    {
+        Dictionary<string, T> dict = new Dictionary<string, T>();
+
+        foreach (var entry in list)
+        {
+            dict.Add(entry.key, entry.value);
+        }
+
+        return dict;
+    }
+
+    /// <summary>
+    /// Despite its name, this builds all five typed dictionaries.
+    /// </summary>
+    public void InitIntDictionary(LevelState levelState)
+    {
+        levelState.IntData = GenerateIntDictionary(_intDictionary);
+        levelState.BoolData = GenerateIntDictionary(_boolDictionary);
+        levelState.StringData = GenerateIntDictionary(_stringDictionary);
+        levelState.FloatData = GenerateIntDictionary(_floatDictionary);
+        levelState.DoubleData = GenerateIntDictionary(_doubleDictionary);
+    }
+
+
+    public void BaseInit(LevelState levelState)
+    {
+        InitIntDictionary(levelState);
+    }
+
+    public virtual string StateName()
+    {
+        throw new NotImplementedException();
+    }
+
+    public virtual LevelState CreateState()
+    {
+        throw new NotImplementedException();
+    }
+
+}
