@@ -36,9 +36,9 @@ public class CheatPanel : MonoBehaviour
             // Created through the container so injected fields on the button prefab get filled.
             Button button = _container.Instantiate(_buttonPref, _buttons.transform, false).GetComponent<Button>();
             // Each iteration captures its own level, so every button loads the level it is
-            // labelled with.
+            // labelled with. The panel is hidden here, so the label is looked up among inactive objects.
             button.onClick.AddListener(() => _levelManager.LoadLevel(level.StateName()));
-            button.GetComponentInChildren<TextMeshProUGUI>().text = level.StateName();
+            button.GetComponentInChildren<TextMeshProUGUI>(true).text = level.StateName();
         }
     }
     private void OnEnable()
