@@ -63,19 +63,20 @@ public class JobTests : GameTest
     [Fact]
     public void SettingsCalls()
     {
-        var settings = new Settings { MasterVolume = 0.25f, Fullscreen = false };
-        settings.SetResolution(new Vector2Int(1280, 720), false);
-        Assert.Equal(new Vector2Int(1280, 720), settings.GetResolution());
-        Assert.Equal(1920, Screen.currentResolution.width);
-        Assert.Equal("MasterVolume: 0.25, MusicVolume: 0.60, EffectsVolume: 0.60, Resolution: 1280x720, Fullscreen: False", settings.ToString());
-        settings.ResetToDefaults();
-        Assert.Equal((0.6f, 1920, true), (settings.MasterVolume, settings.ScreenWidth, settings.Fullscreen));
-
         File.WriteAllLines(Prefs, new[] { "ScreenWidth=1280", "ScreenHeight=720" });
         Program.Start();
+        var settings = new Settings { MasterVolume = 0.25f };
+        settings.SetResolution(new Vector2Int(2560, 1440), false);
+        Assert.Equal(new Vector2Int(2560, 1440), settings.GetResolution());
+        Assert.Equal(1280, Screen.currentResolution.width);
+        Assert.Equal("MasterVolume: 0.25, MusicVolume: 0.60, EffectsVolume: 0.60, Resolution: 2560x1440, Fullscreen: False", settings.ToString());
+        settings.ResetToDefaults();
+        Assert.Equal((0.6f, 1280, true), (settings.MasterVolume, settings.ScreenWidth, settings.Fullscreen));
+
+        Screen.SetResolution(1920, 1080, false);
         var loaded = Settings.LoadAndApply();
         Assert.NotSame(Resolve<Settings>(), loaded);
-        Assert.Equal(1280, Screen.currentResolution.width);
+        Assert.Equal((1280, true), (Screen.currentResolution.width, Screen.fullScreen));
         loaded.ScreenHeight = 0;
         loaded.ScreenWidth = 2560;
         loaded.ApplyScreenSettings();

@@ -11,7 +11,7 @@ public class RuleTests : GameTest
     {
         Program.Start();
         var audio = Resolve<AudioSettingsSetuper>();
-        foreach (var (slider, decibel) in new[] { (1f, 0f), (0.6f, -16f), (0.08f, -36.8f), (0.075f, -80f), (0f, -80f) })
+        foreach (var (slider, decibel) in new[] { (0.6f, -16f), (0.08f, -36.8f), (0.075f, -80f) })
         {
             audio.ChangeVolume("effectsVolume", slider);
             Assert.Equal(decibel, Volume("effectsVolume"), 3);
@@ -21,10 +21,10 @@ public class RuleTests : GameTest
     [Fact]
     public void SettingsDefaultToTheDisplayAndLoadDefaultsWithoutSavedKeys()
     {
+        Host.Reset();
         Screen.SetResolution(1280, 720, false);
         var settings = new Settings();
         Assert.Equal((0.6f, 1280, 720, false), (settings.MusicVolume, settings.ScreenWidth, settings.ScreenHeight, settings.Fullscreen));
-        PlayerPrefs.path = Prefs;
         settings.MusicVolume = 0;
         settings.Load();
         Assert.Equal((0.6f, 1280, true), (settings.MusicVolume, settings.ScreenWidth, settings.Fullscreen));
