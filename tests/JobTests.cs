@@ -93,7 +93,8 @@ public class JobTests : GameTest
         var player = Find<Player>();
         Assert.Equal(Player.PlayerType.Default, player.type);
         Assert.Equal(new Vector2(0, 0), (Vector2)player.transform.position);
-        Assert.Equal(new Vector3(0, 0, -10), Find<FollowCamera>().transform.position);
+        Stand(3);
+        Assert.Equal(new Vector3(3, 0, -10), Find<FollowCamera>().transform.position);
     }
 
     [Fact]
