@@ -48,6 +48,14 @@ namespace UnityEngine.Events
         {
             foreach (var listener in listeners.ToList()) listener(arg0);
         }
+
+        /// <summary>For the widgets: a new value is stored and invoked, the same one is ignored.</summary>
+        internal void Change(ref T0 field, T0 value)
+        {
+            if (EqualityComparer<T0>.Default.Equals(field, value)) return;
+            field = value;
+            Invoke(value);
+        }
     }
 }
 
@@ -67,12 +75,7 @@ namespace UnityEngine.UI
         public float value
         {
             get => m_Value;
-            set
-            {
-                if (m_Value == value) return;
-                m_Value = value;
-                onValueChanged.Invoke(value);
-            }
+            set => onValueChanged.Change(ref m_Value, value);
         }
     }
 }
@@ -95,12 +98,7 @@ namespace TMPro
         public int value
         {
             get => m_Value;
-            set
-            {
-                if (m_Value == value) return;
-                m_Value = value;
-                onValueChanged.Invoke(value);
-            }
+            set => onValueChanged.Change(ref m_Value, value);
         }
 
         public void ClearOptions() => options.Clear();
