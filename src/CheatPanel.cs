@@ -55,6 +55,11 @@ public class CheatPanel : MonoBehaviour
         _playerInput.UI.Esc.performed -= OnEscPlressed; _playerInput.Disable(); 
     }
 
+    private void OnDestroy()
+    {
+        _playerInput.Dispose();
+    }
+
     public void OnEscPlressed(InputAction.CallbackContext callbackContext)
     {
         // Esc only closes the panel and never opens it.

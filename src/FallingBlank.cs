@@ -50,9 +50,9 @@ public class FallingBlank : LevelObject
             timer += Time.deltaTime;
 
             float time = (float) timer / fallTime;
-            // The angle scales with elapsed time. Halfway through fallTime it is endAngle * 0.5,
-            // which is -17.5° with the defaults.
-            transform.rotation = Quaternion.Euler(0, 0, endAngle * time);
+            // The angle moves from startAngle to endAngle with elapsed time and stops there. Halfway
+            // through fallTime it is midway, which is -17.5° with the defaults.
+            transform.rotation = Quaternion.Euler(0, 0, Mathf.Lerp(startAngle, endAngle, time));
             
             yield return null;
         }

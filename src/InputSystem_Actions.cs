@@ -1,11 +1,16 @@
+using System;
+using UnityEngine;
 using UnityEngine.InputSystem;
 
 /// <summary>
 /// The project's input actions. In the editor this class is generated from the input actions asset;
-/// this is its plainest form, one binding per action.
+/// this is its plainest form, one binding per action, holding the asset that it makes as the
+/// generated class does.
 /// </summary>
-public class InputSystem_Actions
+public class InputSystem_Actions : IDisposable
 {
+    public InputActionAsset asset { get; } = ScriptableObject.CreateInstance<InputActionAsset>();
+
     public class PlayerActions
     {
         public InputAction Move = new InputAction("Move", binding: "<Gamepad>/leftStick");
@@ -36,6 +41,11 @@ public class InputSystem_Actions
         {
             action.Disable();
         }
+    }
+
+    public void Dispose()
+    {
+        UnityEngine.Object.Destroy(asset);
     }
 
     private InputAction[] Actions()

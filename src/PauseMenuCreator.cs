@@ -62,10 +62,11 @@ public class PauseMenuCreator : MonoBehaviour
 
     /// <summary>
     /// The panel is parented to the root canvas, which outlives this object, so it is destroyed
-    /// explicitly.
+    /// explicitly, and so are the input actions made in Init.
     /// </summary>
     private void OnDestroy()
     {
+        _inputActions.Dispose();
         if (_pasueObject != null)
         {
             Destroy(_pasueObject.gameObject);

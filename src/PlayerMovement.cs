@@ -158,6 +158,11 @@ public class PlayerMovement : MonoBehaviour
         _playerInput.Disable();
     }
 
+    private void OnDestroy()
+    {
+        _playerInput.Dispose();
+    }
+
     private void ChangeDirection(InputAction.CallbackContext context)
     {
         MoveInput = context.ReadValue<Vector2>();

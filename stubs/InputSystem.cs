@@ -6,6 +6,8 @@ using System.Linq;
 
 namespace UnityEngine.InputSystem
 {
+    public class InputActionAsset : ScriptableObject { }
+
     public class InputAction
     {
         internal static readonly List<InputAction> enabled = new List<InputAction>();

@@ -200,7 +200,7 @@ public class JobTests : GameTest
         Do("wait 25");
         Assert.InRange(Find<FallingBlank>().transform.rotation.eulerAngles.z, 340, 345);
         Do("wait 30");
-        Assert.InRange(Find<FallingBlank>().transform.rotation.eulerAngles.z, 324, 325);
+        Assert.Equal(325, Find<FallingBlank>().transform.rotation.eulerAngles.z, 3);
     }
 
     [Fact]
