@@ -45,14 +45,14 @@ public class CheatPanel : MonoBehaviour
     {
         _playerInput.Enable();
         _playerInput.UI.Cheats.performed += SwitchPanelState;
-        _playerInput.UI.Esc.performed += OnEscPlressed;
+        _playerInput.UI.Esc.performed += OnEscPressed;
     }
     /// <summary>
     /// Unsubscribes before disabling so no handlers stay attached to the actions.
     /// </summary>
     private void OnDisable() {
         _playerInput.UI.Cheats.performed -= SwitchPanelState;
-        _playerInput.UI.Esc.performed -= OnEscPlressed; _playerInput.Disable(); 
+        _playerInput.UI.Esc.performed -= OnEscPressed; _playerInput.Disable(); 
     }
 
     private void OnDestroy()
@@ -60,7 +60,7 @@ public class CheatPanel : MonoBehaviour
         _playerInput.Dispose();
     }
 
-    public void OnEscPlressed(InputAction.CallbackContext callbackContext)
+    public void OnEscPressed(InputAction.CallbackContext callbackContext)
     {
         // Esc only closes the panel and never opens it.
         ClosePanel();

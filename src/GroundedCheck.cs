@@ -15,7 +15,7 @@ public class GroundedCheck : MonoBehaviour
     [SerializeField]
     private float castDistance = 0.1f;
 
-    public JumpDownPlatform Platfrom;
+    public JumpDownPlatform Platform;
 
     public bool IsGrounded { get; private set; }
     public bool IsOnPlatform { get; private set; }
@@ -51,10 +51,10 @@ public class GroundedCheck : MonoBehaviour
         if (IsGrounded)
         {
             // Only the first collider hit can mark a drop-through platform. Standing on one
-            // exposes it through Platfrom.
+            // exposes it through Platform.
             JumpDownPlatform jumpDown = hit.collider.gameObject.GetComponent<JumpDownPlatform>();
             if (jumpDown != null) {
-                Platfrom = jumpDown;
+                Platform = jumpDown;
                 IsOnPlatform = true;
                 return;
             }
@@ -62,7 +62,7 @@ public class GroundedCheck : MonoBehaviour
 	
         // Cleared whenever the body is not on a platform, so an old platform reference is never
         // left behind.
-        Platfrom = null;
+        Platform = null;
         IsOnPlatform = false;
     }
 

@@ -8,7 +8,7 @@ public class LevelCreator : MonoBehaviour
     [Inject] private LevelStateProvider LevelStateProvider;
     [Inject] private LevelManager LevelManager;
     [Inject] IObjectResolver _container;
-    private GameObject levelIncance;
+    private GameObject levelInstance;
 
 
     private void Start()
@@ -24,6 +24,6 @@ public class LevelCreator : MonoBehaviour
     {
         // Instantiating through the container injects the level prefab's objects, such as
         // spawners.
-        levelIncance = _container.Instantiate(levelState.LevelPrefab, transform);
+        levelInstance = _container.Instantiate(levelState.LevelPrefab, transform);
     }
 }

@@ -8,7 +8,7 @@ public class PauseMenu : MonoBehaviour
     [SerializeField] private GameObject Settins;
     [Inject] private Pause pause;
     [Inject] private SceneService sceneService;
-    private Action _switchPauseMenuActon;
+    private Action _switchPauseMenuAction;
 
     /// <summary>
     /// Pause follows the panel's active state: showing it requests the pause and hiding it releases
@@ -19,15 +19,15 @@ public class PauseMenu : MonoBehaviour
         pause.RequestPause(PauseId.GameMenuPause);
     }
 
-    public void Init(Action switchPauseMenuActon)
+    public void Init(Action switchPauseMenuAction)
     {
-        _switchPauseMenuActon = switchPauseMenuActon;
+        _switchPauseMenuAction = switchPauseMenuAction;
     }
 
     public void ClosePauseMenu()
     {
         // Closing goes back through the creator so its active flag stays in step.
-        _switchPauseMenuActon();
+        _switchPauseMenuAction();
     }
 
     public void LoadMainMenu()

@@ -10,7 +10,7 @@ public class PauseMenuCreator : MonoBehaviour
     private RootUI _rootUI;
     private IObjectResolver _container;
     private InputSystem_Actions _inputActions;
-    private GameObject _pasueObject;
+    private GameObject _pauseObject;
     private bool _isActive;
 
     [Inject]
@@ -26,10 +26,10 @@ public class PauseMenuCreator : MonoBehaviour
 
     private void CreateMenuObject()
     {
-        _pasueObject = _container.Instantiate(_pausePanel, _rootUI.RootCanvas().transform, false);
+        _pauseObject = _container.Instantiate(_pausePanel, _rootUI.RootCanvas().transform, false);
         // The menu gets the creator's toggle so its close button and Esc share one state.
-        _pasueObject.GetComponent<PauseMenu>().Init(SwitchPauseMenu);
-        _pasueObject.SetActive(false);
+        _pauseObject.GetComponent<PauseMenu>().Init(SwitchPauseMenu);
+        _pauseObject.SetActive(false);
         _isActive = false;
     }
     private void OnEnable()
@@ -57,7 +57,7 @@ public class PauseMenuCreator : MonoBehaviour
     {
         Debug.Log("Switch");
         _isActive = !_isActive;
-        _pasueObject.SetActive(_isActive);
+        _pauseObject.SetActive(_isActive);
     }
 
     /// <summary>
@@ -67,9 +67,9 @@ public class PauseMenuCreator : MonoBehaviour
     private void OnDestroy()
     {
         _inputActions.Dispose();
-        if (_pasueObject != null)
+        if (_pauseObject != null)
         {
-            Destroy(_pasueObject.gameObject);
+            Destroy(_pauseObject.gameObject);
         }
     }
 }

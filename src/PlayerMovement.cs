@@ -43,7 +43,7 @@ public class PlayerMovement : MonoBehaviour
         {
             // Holding down past the -0.2 deadzone while on a platform asks that platform to let
             // this collider drop through.
-            _groundedCheck.Platfrom.JumpDown(_collider);
+            _groundedCheck.Platform.JumpDown(_collider);
         }
         // Jump state is refreshed before gravity is chosen, so a jump pressed this frame reads the
         // state from the last physics step.

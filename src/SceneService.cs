@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 
 public class SceneService
 {
-    private SceneId _currnentScene;
+    private SceneId _currentScene;
 
     public void LoadMainMenu()
     {
@@ -27,14 +27,14 @@ public class SceneService
     /// </summary>
     private void LoadScene(SceneId sceneId)
     {
-        if (_currnentScene != SceneId.None)
+        if (_currentScene != SceneId.None)
         {
-            Debug.Log("UnloadScene " + _currnentScene.ToString());
-            SceneManager.UnloadScene(_currnentScene.ToSceneName());
+            Debug.Log("UnloadScene " + _currentScene.ToString());
+            SceneManager.UnloadScene(_currentScene.ToSceneName());
         }
 
         // Recorded before loading so the next call knows which scene to unload.
-        _currnentScene = sceneId;
+        _currentScene = sceneId;
         Debug.Log("LoadScene " + sceneId.ToString());
         SceneManager.LoadScene(sceneId.ToString(), LoadSceneMode.Additive);
     }
