@@ -8,7 +8,7 @@ public class LevelManager
     private LevelState _currentLevelState = null;
 
     [Inject] private LevelStateProvider _levelStateProvider;
-    [Inject] private SceneService _sceneLoader;
+    [Inject] private SceneService _sceneService;
     /// <summary>
     /// Throws instead of returning null, so callers fail loudly when no level is loaded.
     /// </summary>
@@ -26,6 +26,6 @@ public class LevelManager
         // The state is built before the scene loads, so objects in the new scene can read it in
         // Awake.
         _currentLevelState = _levelStateProvider.GetLevelStateByName(name);
-        _sceneLoader.LoadGame();
+        _sceneService.LoadGame();
     }
 }

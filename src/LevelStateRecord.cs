@@ -29,7 +29,7 @@ public class LevelStateRecord : ScriptableObject
     /// Dictionary.Add throws on a duplicate key, so keys in each list must be unique. An empty list
     /// gives an empty dictionary, and a null list throws.
     /// </summary>
-    protected Dictionary<string,T> GenerateIntDictionary<T>(List<ItemEntry<T>> list)
+    protected Dictionary<string,T> GenerateDictionary<T>(List<ItemEntry<T>> list)
     {
         Dictionary<string, T> dict = new Dictionary<string, T>();
 
@@ -42,21 +42,21 @@ public class LevelStateRecord : ScriptableObject
     }
 
     /// <summary>
-    /// Despite its name, this builds all five typed dictionaries.
+    /// Builds all five typed dictionaries.
     /// </summary>
-    public void InitIntDictionary(LevelState levelState)
+    public void InitDictionaries(LevelState levelState)
     {
-        levelState.IntData = GenerateIntDictionary(_intDictionary);
-        levelState.BoolData = GenerateIntDictionary(_boolDictionary);
-        levelState.StringData = GenerateIntDictionary(_stringDictionary);
-        levelState.FloatData = GenerateIntDictionary(_floatDictionary);
-        levelState.DoubleData = GenerateIntDictionary(_doubleDictionary);
+        levelState.IntData = GenerateDictionary(_intDictionary);
+        levelState.BoolData = GenerateDictionary(_boolDictionary);
+        levelState.StringData = GenerateDictionary(_stringDictionary);
+        levelState.FloatData = GenerateDictionary(_floatDictionary);
+        levelState.DoubleData = GenerateDictionary(_doubleDictionary);
     }
 
 
     public void BaseInit(LevelState levelState)
     {
-        InitIntDictionary(levelState);
+        InitDictionaries(levelState);
     }
 
     public virtual string StateName()
