@@ -73,7 +73,7 @@ public class DestroyingFloor : LevelObject
             Vector3 spawnPosition = GetRandomPositionInSpawnArea();
 
             // Debris is parented to this object, so it moves and is destroyed along with it.
-            GameObject spawnedParticle = Instantiate(particlePrefab, spawnPosition, Quaternion.identity, transform);
+            Instantiate(particlePrefab, spawnPosition, Quaternion.identity, transform);
         }
     }
     private Vector3 GetRandomPositionInSpawnArea()

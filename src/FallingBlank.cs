@@ -49,7 +49,7 @@ public class FallingBlank : LevelObject
         {
             timer += Time.deltaTime;
 
-            float time = (float) timer / fallTime;
+            float time = timer / fallTime;
             // The angle moves from startAngle to endAngle with elapsed time and stops there. Halfway
             // through fallTime it is midway, which is -17.5° with the defaults.
             transform.rotation = Quaternion.Euler(0, 0, Mathf.Lerp(startAngle, endAngle, time));

@@ -44,9 +44,8 @@ public class InteractObjectCheck : MonoBehaviour
         }
 
         // The component is looked up on the hit GameObject itself, not on its parents or children.
-        if (hit.transform.gameObject.TryGetComponent<InteractObject>(out var InteractObject))
+        if (hit.transform.gameObject.TryGetComponent<InteractObject>(out interactObject))
         {
-            interactObject = InteractObject;
             return true;
         } else
         {
